@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Screen_type
+{
+    mainmenu,
+    hud,
+    gameplay
+}
