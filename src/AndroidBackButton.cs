@@ -97,13 +97,13 @@ public class AndroidBackButton : MonoBehaviour {
         NiobiumStudios.DailyRewardsInterface.Instance.InitDailyReward();
     }
 
-    internal void ExitPopup_YesEvent()
+    public void ExitPopup_YesEvent()
     {
         Sound_Manager.Instance.Click_Play();
         Application.Quit();
     }
 
-    internal void ExitPopup_NoEvent()
+    public void ExitPopup_NoEvent()
     {
         Sound_Manager.Instance.Click_Play();
         GameManager.instance.ExitPopup.SetActive(false);
