@@ -97,7 +97,9 @@ public class GameHost
     /// <summary>The blocks that the train has not yet left behind, nearest first.</summary>
     public static List<Rotate> BlocksAhead()
     {
-        float trainZ = GameManager.instance.Train_Ctrl_script.transform.position.z;
+        Control train = UnityEngine.Object.FindObjectOfType<Control>();
+        if (train == null) return new List<Rotate>();
+        float trainZ = train.transform.position.z;
         return Engine.Objects.Select(go => go.GetComponent<Rotate>())
             .Where(r => r != null && r.gameObject.activeInHierarchy && r.transform.position.z - 4 <= trainZ)
             .OrderByDescending(r => r.transform.position.z).ToList();

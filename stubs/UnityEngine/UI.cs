@@ -8,31 +8,30 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Listeners are called in order; one bound to a destroyed object is skipped, as Unity does.</summary>
+    /// <summary>The listeners, called in the order they were added.</summary>
     public abstract class UnityEventBase
     {
-        readonly List<(Delegate call, Action<object> run)> calls = new List<(Delegate, Action<object>)>();
+        readonly List<Action<object>> calls = new List<Action<object>>();
 
-        protected void Add(Delegate call, Action<object> run) => calls.Add((call, run));
+        protected void Add(Action<object> run) => calls.Add(run);
 
         protected void Run(object arg)
         {
-            foreach (var c in calls.ToArray())
-                if (!(c.call.Target is Object o) || o) c.run(arg);
+            foreach (Action<object> run in calls.ToArray()) run(arg);
         }
     }
 
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) => Add(call, _ => call());
+        public void AddListener(UnityAction call) => Add(_ => call());
         public void Invoke() => Run(null);
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => Add(call, a => call((T0)a));
+        public void AddListener(UnityAction<T0> call) => Add(a => call((T0)a));
         /// <summary>A call that takes no argument, as the editor can bind one.</summary>
-        public void AddListener(UnityAction call) => Add(call, _ => call());
+        public void AddListener(UnityAction call) => Add(_ => call());
         public void Invoke(T0 arg0) => Run(arg0);
     }
 }
