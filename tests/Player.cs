@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,12 +12,14 @@ public sealed class Player : IDisposable
     public readonly string File = Path.GetTempFileName();
     readonly StringWriter output = new StringWriter();
     public GameHost Host;
+    readonly int seed;
 
     /// <summary>Saved progress to start from, as KEY=value (ints) or KEY='text'.</summary>
     public Player(params string[] saved) : this(1, saved) { }
 
     public Player(int seed, params string[] saved)
     {
+        this.seed = seed;
         System.IO.File.WriteAllLines(File, saved.Select(s =>
         {
             string[] kv = s.Split('=', 2);
@@ -24,6 +27,9 @@ public sealed class Player : IDisposable
         }));
         Host = new GameHost(File, seed, output);
     }
+
+    /// <summary>A second start of the app on the same saved progress.</summary>
+    public void Relaunch() => Host = new GameHost(File, seed, output);
 
     /// <summary>Tips already seen, so that a run is not stopped by them.</summary>
     public static readonly string[] Seasoned = { "HELP_BLOCKROT=1", "HELP_FUELSYSTEM=1", "HELP_AUTOMAKE=1", "HELPAUTO_TIMEROFF=1" };
@@ -44,15 +50,26 @@ public sealed class Player : IDisposable
     public string Run() => Do("wait 3.5", "tap Play", "wait 2.5");
 
     /// <summary>Plays for the given seconds, turning the nearest blocks open as they come.</summary>
-    public string Drive(float seconds)
+    public string Drive(float seconds, bool refuel = true)
     {
         string printed = "";
         for (float t = 0; t < seconds && !Host.Quit; t += 0.35f)
         {
             var blocks = GameHost.BlocksAhead();
-            int closed = blocks.Take(3).ToList().FindIndex(r => Math.Round(r.transform.parent.localEulerAngles.z) % 360 != 0);
-            printed += Do(closed >= 0 ? $"tap block {closed + 1}" : "wait 0", "wait 0.35");
+            Camera cam = BlockRaycaster.Instance.Maincam;
+            int closed = blocks.Take(3).ToList().FindIndex(r =>
+                Math.Round(r.transform.parent.localEulerAngles.z) % 360 != 0 && cam.WorldToScreenPoint(r.transform.position).z > 0);
+            bool low = refuel && GameManager.instance.Fuel_Gauge.value < 0.35f && UserRecord.GetFuelTank() > 0;
+            printed += Do(closed >= 0 ? $"tap block {closed + 1}" : low ? "press FuelBtn" : "wait 0", "wait 0.35");
         }
+        return printed;
+    }
+
+    /// <summary>Lets the train run on untended until the game-over panel shows.</summary>
+    public string GameOver()
+    {
+        string printed = "";
+        for (int i = 0; i < 120 && !GameManager.instance.Gameoverpanel.activeSelf; i++) printed += Do("wait 0.5");
         return printed;
     }
 
