@@ -198,7 +198,7 @@ public class level_Script : MonoBehaviour
         {
             Move.instance.speed = 6.75f;
         }
-        else if (score_manager.Instance.score > 850 && score_manager.Instance.score > 900 && Move.instance.speed != 7f)
+        else if (score_manager.Instance.score > 850 && Move.instance.speed != 7f)
         {
             Move.instance.speed = 7f;
         }
