@@ -375,12 +375,15 @@ public class JobTests
     [Fact]
     public void Achievements_SignsInWhenNeeded_AndShowsWhatWasPosted()
     {
-        using var p = new Player(Player.Seasoned);
+        using var p = new Player("HELP_BLOCKROT=1", "HELP_AUTOMAKE=1", "HELPAUTO_TIMEROFF=1", "FUEL_CONT=2");
         p.Do("net off");
         p.Menu();
-        Assert.DoesNotContain("achievements page", p.Do("press AchievementsBtn"));
-        LeaderBoard.instance.PostAchievement(1);
-        Assert.Contains("achievements page: \n", p.Do("net on", "press AchievementsBtn") + "\n");
+        string offline = p.Do("press AchievementsBtn", "show");
+        Assert.Contains("NoNet(Clone)", offline);
+        Assert.DoesNotContain("achievements page", offline);
+        p.Do("net on", "tap Play", "wait 2.5", "press FuelBtn");
+        p.GameOver();
+        Assert.Contains("achievements page: ACHIEVEMENT_ID_1 100%", p.Do("press HomeBtn", "wait 4", "press AchievementsBtn"));
     }
 
     [Fact]

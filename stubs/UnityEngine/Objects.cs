@@ -49,7 +49,7 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Engine.Clone(source, map, position, rotation);
+            Engine.Clone(source, map, position, rotation);
             return (T)map[original];
         }
 
