@@ -16,7 +16,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name;
 
         public static bool operator ==(Object a, Object b)
@@ -71,7 +70,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name = "GameObject")
         {

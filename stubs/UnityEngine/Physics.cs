@@ -64,7 +64,6 @@ namespace UnityEngine
     {
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         internal Collision(Collider other) { collider = other; }
     }
 
@@ -72,8 +71,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -155,7 +152,7 @@ namespace UnityEngine
                 if (Slab(ray, min, max, out float t) && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = b, distance = t, point = ray.origin + ray.direction * t };
+                    hitInfo = new RaycastHit { collider = b };
                 }
             }
             return hitInfo.collider != null;

@@ -101,13 +101,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            if (!isActiveAndEnabled || clip == null) return;
-            isPlaying = true;
-            Engine.Log("sound: " + clip.name);
+            if (isActiveAndEnabled && clip != null) Engine.Log("sound: " + clip.name);
         }
 
         public void PlayOneShot(AudioClip oneShot)
@@ -115,8 +112,8 @@ namespace UnityEngine
             if (isActiveAndEnabled && oneShot != null) Engine.Log("sound: " + oneShot.name);
         }
 
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        public void Stop() { }
+        public void Pause() { }
     }
 
     public struct AnimatorStateInfo
