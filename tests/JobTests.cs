@@ -124,6 +124,9 @@ public class JobTests
         Assert.Contains("FuelWarning, Tip_Fuel", p.Show("panels"));
         Assert.Contains("IngameText=\"Low fuel!\"", p.Show("texts"));
         Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("sound: Refill", p.Do("press HELP_FuelBtn"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain("Tip_Fuel", p.Show("panels"));
         using var q = new Player(3, Player.Seasoned);
         q.Run();
         q.Drive(26, refuel: false);
