@@ -77,6 +77,8 @@ namespace UnityEngine
     {
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
+        internal static void Reset() => touching.Clear();
+
         static List<BoxCollider> LiveColliders()
         {
             var list = new List<BoxCollider>();
