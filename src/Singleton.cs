@@ -7,9 +7,6 @@ public class Singleton : MonoBehaviour
     private void Awake()
     {
         GameManager = this.gameObject;
-    }
-    private void OnDestroy()
-    {
         DontDestroyOnLoad(this.gameObject);
     }
 }
