@@ -18,7 +18,7 @@ public class SoundSetting : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.R))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.R))
         {
             PlayerPrefs.DeleteAll();
         }

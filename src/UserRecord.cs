@@ -90,7 +90,7 @@ public class UserRecord : MonoBehaviour
     }
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.R))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.R))
         {
             PlayerPrefs.DeleteAll();
         }

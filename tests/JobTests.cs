@@ -396,6 +396,11 @@ public class JobTests
         p.Menu();
         Assert.Contains("score=0 top score=0 coins=0", p.Do("key r", "show"));
         Assert.DoesNotContain("USER_COINS", System.IO.File.ReadAllText(p.File));
+        using var release = new Player("USER_COINS=70");
+        release.Menu();
+        Debug.isDebugBuild = false;
+        try { Assert.Contains("coins=70", release.Do("key r", "show")); }
+        finally { Debug.isDebugBuild = true; }
     }
 
     [Fact]

@@ -47,6 +47,13 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Log(message?.ToString());
+
+        /// <summary>A development build: the host built in its Debug configuration.</summary>
+#if DEBUG
+        public static bool isDebugBuild { get; internal set; } = true;
+#else
+        public static bool isDebugBuild { get; internal set; }
+#endif
     }
 
     /// <summary>Editor drawing only: the player never calls it.</summary>
