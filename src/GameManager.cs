@@ -365,6 +365,7 @@ public class GameManager : MonoBehaviour
         IsGamePause = false;
         Pausepanel.SetActive(false);
         Sound_Manager.Instance.Train_horn_src.Play();
+        Sound_Manager.Instance.Train_run_src.Play();
         Sound_Manager.Instance.Music_clip_src.volume = 0.5f;
         Isblocks_Interactable = true;
         IsFuelSystem = true;
@@ -384,6 +385,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 1f;
         MainMenu.SetActive(false);
         IsGameStarted = true;
+        UserRecord.SetScore(0);
 
         CameraController.Instance.IsFollow = true;
         Camera_manager.Instance.Main_Camera.GetComponent<Animator>().SetBool("Trigger_play", true);

@@ -235,7 +235,7 @@ public class JobTests
         float z = SphereZ;
         p.Do("wait 1");
         Assert.Equal(z, SphereZ);
-        p.Do("press ResumeBtn", "wait 0.5");
+        Assert.Contains("sound: Train_run", p.Do("press ResumeBtn", "wait 0.5"));
         Assert.True(SphereZ < z);
         Assert.Contains("Pause", p.Do("pause", "show"));
         using var q = new Player();
