@@ -55,6 +55,7 @@ public class Store_Manager : MonoBehaviour
         else if (coinnum < Item_DB.Items[0].price && Fueltank <= 0)
         {
             FuelBtn.interactable = false;
+            HELP_FuelBtn.interactable = false;
         }
 
 
