@@ -110,7 +110,8 @@ public class JobTests
         p.Run();
         for (int i = 0; i < 20 && UserRecord.GetTickets() < 5; i++) p.Drive(2);
         Assert.Contains("UnlockText=\"Station 2 UNLOCKED\"", p.Show("texts"));
-        Assert.DoesNotContain("LevelUnlock", p.Do("press PopupCloseBtn", "show").Split('\n').First(l => l.StartsWith("panels")));
+        p.Do("press PopupCloseBtn");
+        Assert.DoesNotContain("LevelUnlock", p.Show("panels"));
         p.GameOver();
         Assert.Contains("ACHIEVEMENT_ID_6", p.Do("press HomeBtn", "wait 5", "press MapGoBtn", "wait 2", "press AchievementsBtn"));
     }
@@ -240,7 +241,8 @@ public class JobTests
         Assert.Contains("Pause", p.Do("pause", "show"));
         using var q = new Player();
         q.Run();
-        Assert.DoesNotContain("Pause", q.Do("pause", "show").Split('\n').First(l => l.StartsWith("panels")));
+        q.Do("pause");
+        Assert.DoesNotContain("Pause", q.Show("panels"));
     }
 
     [Fact]
@@ -252,7 +254,8 @@ public class JobTests
         Assert.False(Sound_Manager.Instance.Sound_Check1.isOn);
         Assert.False(Sound_Manager.Instance.Music_Check1.isOn);
         Assert.False(Sound_Manager.Instance.Wipe_clip_src.enabled);
-        Assert.DoesNotContain("Settings", p.Do("press SettingsCloseBtn", "show").Split('\n').First(l => l.StartsWith("panels")));
+        p.Do("press SettingsCloseBtn");
+        Assert.DoesNotContain("Settings", p.Show("panels"));
         p.Relaunch();
         p.Menu();
         Assert.Contains("Sound_Check=off, Music_Check=off", p.Do("press SettingsBtn", "show"));
@@ -268,7 +271,8 @@ public class JobTests
         Assert.Contains("Version: 1.0", texts);
         Assert.Contains("CopyrightText=\"Copyright", texts);
         Assert.Contains("url opened: https://www.northwind.example/privacy-policy", p.Do("press PrivacyBtn"));
-        Assert.DoesNotContain("Info", p.Do("press InfoCloseBtn", "show").Split('\n').First(l => l.StartsWith("panels")));
+        p.Do("press InfoCloseBtn");
+        Assert.DoesNotContain("Info", p.Show("panels"));
     }
 
     [Fact]
