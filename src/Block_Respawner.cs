@@ -34,10 +34,10 @@ public class Block_Respawner : MonoBehaviour {
     private float dis;
     private string levelName;
     /// <summary>
-    /// A rare tile moves spawnZ back 48 units, a normal tile titleLength (32).
+    /// A rare tile moves spawnZ back 48 units, a normal tile tileLength (32).
     /// </summary>
     public const float rareTileLength = 48f;
-    const float titleLength = 32f;
+    const float tileLength = 32f;
     [SerializeField]private float safeZone = 40f;
     [SerializeField]
     int amntTileOnScreen;
@@ -413,7 +413,7 @@ public class Block_Respawner : MonoBehaviour {
             Random_Rotation_Tiles(gm);
             gm.transform.position = Vector3.forward * spawnZ;
             gm.SetActive(true);
-            spawnZ -= (titleLength);
+            spawnZ -= (tileLength);
             activeTiles.Add(gm);
 
             // The first normal tile gets no pickups, the second only at the slots picked by
@@ -564,7 +564,7 @@ public class Block_Respawner : MonoBehaviour {
             // Example with 5 tiles on screen after the first fill: spawnZ = -160, so dis = z + 280
             // and a tile spawns once z < -170. The next threshold is -202, one tile per 32 units
             // travelled.
-            dis = playerTransform.position.z - safeZone - (spawnZ - (amntTileOnScreen * titleLength));
+            dis = playerTransform.position.z - safeZone - (spawnZ - (amntTileOnScreen * tileLength));
             if (dis < 110)
             {
                 IsTimerActive = true;

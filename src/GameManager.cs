@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
 
     //DATA
     Quaternion TrainRot, MoveRot;
-    private Vector3 StartPos_Camera, StarPos_Train, Starpos_Sphere;
+    private Vector3 StartPos_Camera, StartPos_Train, StartPos_Sphere;
 
 
     [Header("REFERENCES Screens")]
@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
     bool IsAutoON;
     public delegate void ResetTips();
     public static event ResetTips OnRest;
-    Transform Train, Lastpickup;
+    Transform Train, MainCamera;
     internal bool IsMoveBack;
 
     [SerializeField] Text Help_AutoTimer;
@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour
         if (Move_Script == null)
         {
             Move_Script = FindObjectOfType<Move>().gameObject;
-            Starpos_Sphere = Move_Script.transform.position;
+            StartPos_Sphere = Move_Script.transform.position;
             MoveRot = Move_Script.transform.rotation;
         }
 
@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
 
             if (Train_Ctrl_script != null)
             {
-                StarPos_Train = Train_Ctrl_script.transform.position;
+                StartPos_Train = Train_Ctrl_script.transform.position;
                 TrainRot = Train_Ctrl_script.transform.rotation;
                 Train_Anim_Ctrl = Train_Ctrl_script.transform.GetChild(0).gameObject.GetComponent<Animator>();
                 Train_render = Train_Ctrl_script.transform.GetComponentInChildren<Renderer>();
@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour
         else
         {
             StartPos_Camera = Camera_manager.Instance.transform.position;
-            StarPos_Train = Train_Ctrl_script.transform.position;
+            StartPos_Train = Train_Ctrl_script.transform.position;
             TrainRot = Train_Ctrl_script.transform.rotation;
             Train_Anim_Ctrl = Train_Ctrl_script.transform.GetChild(0).gameObject.GetComponent<Animator>();
             Train_render = Train_Ctrl_script.transform.GetComponentInChildren<Renderer>();
@@ -233,10 +233,10 @@ public class GameManager : MonoBehaviour
         Move_Script.GetComponent<Move>().Setphysicsconstraints();
         Train_Ctrl_script.GetComponent<Control>().Setphysicsconstraints();
 
-        Move_Script.transform.position = Starpos_Sphere;
+        Move_Script.transform.position = StartPos_Sphere;
         Move_Script.transform.rotation = MoveRot;
 
-        Train_Ctrl_script.transform.position = StarPos_Train;
+        Train_Ctrl_script.transform.position = StartPos_Train;
         Train_Ctrl_script.transform.rotation = TrainRot;
 
         UserRecord.SetScore(0);
@@ -578,11 +578,11 @@ public class GameManager : MonoBehaviour
             Train = Train_Ctrl_script.transform;
         }
 
-        if (Camera_manager.Instance.Main_Camera != null && Lastpickup == null) { Lastpickup = Camera_manager.Instance.Main_Camera; }
+        if (Camera_manager.Instance.Main_Camera != null && MainCamera == null) { MainCamera = Camera_manager.Instance.Main_Camera; }
 
-        if (Train != null && Lastpickup != null)
+        if (Train != null && MainCamera != null)
         {
-            float AngleBetween = Vector3.Angle(Train.forward, Lastpickup.position - Train.position);
+            float AngleBetween = Vector3.Angle(Train.forward, MainCamera.position - Train.position);
 
             if (Mathf.Abs(AngleBetween) < 90f && Mathf.Abs(AngleBetween) >= 0f)
             {

@@ -86,22 +86,22 @@ public class level_Script : MonoBehaviour
         {
             case "mars":
 
-                GameObject G3 = Instantiate(Levels[2], Vector3.zero, Quaternion.identity);
-                G3.transform.parent = parent;
-                G3.tag = "stage";
+                GameObject marsStage = Instantiate(Levels[2], Vector3.zero, Quaternion.identity);
+                marsStage.transform.parent = parent;
+                marsStage.tag = "stage";
                 score_manager.Instance.GetTicket();
                 break;
             case "moon":
-                GameObject G1 = Instantiate(Levels[1], Vector3.zero, Quaternion.identity);
-                G1.transform.parent = parent;
-                G1.tag = "stage";
+                GameObject moonStage = Instantiate(Levels[1], Vector3.zero, Quaternion.identity);
+                moonStage.transform.parent = parent;
+                moonStage.tag = "stage";
                 score_manager.Instance.GetTicket();
                 break;
             case "earth":
 
-                GameObject G = Instantiate(Levels[0], Vector3.zero, Quaternion.identity);
-                G.transform.parent = parent;
-                G.tag = "stage";
+                GameObject earthStage = Instantiate(Levels[0], Vector3.zero, Quaternion.identity);
+                earthStage.transform.parent = parent;
+                earthStage.tag = "stage";
                 score_manager.Instance.GetTicket();
                 break;
 

@@ -72,10 +72,10 @@ public class Store_Manager : MonoBehaviour
     public bool Buy(int item_id)
     {
         
-        int thing = Item_DB.Items[item_id].price;
-        if (score_manager.Instance.coins >= thing)
+        int price = Item_DB.Items[item_id].price;
+        if (score_manager.Instance.coins >= price)
         {
-            score_manager.Instance.coins -= thing;
+            score_manager.Instance.coins -= price;
             score_manager.Instance.Show_coins();
             return true;
         }
