@@ -231,7 +231,7 @@ public class Block_Respawner : MonoBehaviour {
         pooledObjects = new List<GameObject>();
         foreach(GameObject data in tileprefabs)
         {
-            GameObject obj = (GameObject)Instantiate(data);
+            GameObject obj = Instantiate(data);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledObjects.Add(obj);

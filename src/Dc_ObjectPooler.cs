@@ -76,7 +76,7 @@ public class Dc_ObjectPooler : MonoBehaviour
                 if (item.shouldExpand)
                 {
 
-                    GameObject obj = (GameObject)Instantiate( item.objectToPool );
+                    GameObject obj = Instantiate( item.objectToPool );
                     obj.SetActive( false );
                     pooledObjects.Add( obj );
                     return obj;

@@ -127,7 +127,7 @@ public class LeaderBoard : MonoBehaviour
         {
             if (flag)
             {
-                GameObject t = Instantiate(tempNoNet, new Vector3(0, 0, 0), Quaternion.Euler(new Vector3(-90, 0, 0))) as GameObject;
+                GameObject t = Instantiate(tempNoNet, new Vector3(0, 0, 0), Quaternion.Euler(new Vector3(-90, 0, 0)));
                 Destroy(t, 2.0f);
             }
             return false;
