@@ -32,8 +32,7 @@ public class Ingame_text_manager : MonoBehaviour
             Ingame_txt.enabled = true;
             Ingame_txt.text = string.Empty;
 
-            int temp = Random.Range(0, 6);
-            Ingame_txt.text = Complements[temp];
+            Ingame_txt.text = Complements[Random.Range(0, 6)];
 
             StartCoroutine(Particle_showcase());
         }
@@ -42,8 +41,7 @@ public class Ingame_text_manager : MonoBehaviour
             Ingame_txt.text = string.Empty;
             Ingame_txt.enabled = true;
 
-            int temp = Random.Range(0, 3);
-            Ingame_txt.text = Fuel[temp];
+            Ingame_txt.text = Fuel[Random.Range(0, 3)];
 
             StartCoroutine(Particle_showcase());
         }
@@ -52,8 +50,7 @@ public class Ingame_text_manager : MonoBehaviour
             Ingame_txt.enabled = true;
             Ingame_txt.text = string.Empty;
 
-            int temp = Random.Range(0, 3);
-            Ingame_txt.text = Ticket[temp];
+            Ingame_txt.text = Ticket[Random.Range(0, 3)];
 
             StartCoroutine(Particle_showcase());
         }

@@ -38,8 +38,6 @@ public class LeaderBoard : MonoBehaviour
         {
             yield return null;
         }
-
-        var tempTexture = UnityEngine.Social.localUser.image;
     }
     #region PLATFORM
     /////////////////////////////////////////////////////////////////////////////////////   PLATFORM

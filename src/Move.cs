@@ -92,7 +92,6 @@ public class Move : MonoBehaviour
             transform.TransformDirection(0, 0, -1);
             rigidbody_train.AddForce(-1f * Vector3.forward * Time.deltaTime);
             rigidbody_train.velocity = speed * rigidbody_train.velocity.normalized;
-            Vector3 relativeVelocity = transform.InverseTransformDirection(rigidbody_train.velocity);
         }
 
         if(GameManager.instance.IsFuelSystem)
@@ -157,8 +156,7 @@ public class Move : MonoBehaviour
 
             StartCoroutine(Gameobject_off(other.gameObject));
             Sound_Manager.Instance.FuelPickup_sound_play();
-            int x = UserRecord.GetFuelTank();
-            UserRecord.SetFuelTank(x + 1);
+            UserRecord.SetFuelTank(UserRecord.GetFuelTank() + 1);
             GameManager.instance.FuelCountText.text = UserRecord.GetFuelTank().ToString();
             Store_Manager.Instance.CheckButtonsActive(score_manager.Instance.coins);
 
@@ -195,8 +193,7 @@ public class Move : MonoBehaviour
         {
             GameManager.instance.Deactive_Slowmotion();
             Time_Manager.Instance.IsSlowmoActive = false;
-            string n = UserRecord.GetCurrentLevel();
-            if (n == "earth")
+            if (UserRecord.GetCurrentLevel() == "earth")
             {
                 LeaderBoard.instance.PostAchievement(3);
             }
