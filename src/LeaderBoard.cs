@@ -81,34 +81,34 @@ public class LeaderBoard : MonoBehaviour
         switch (key)
         {
             case 1:
-                ReturnKey = "ACHIEVEMENT_ID_1";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_1;
                 break;
             case 2:
-                ReturnKey = "ACHIEVEMENT_ID_2";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_2;
                 break;
             case 3:
-                ReturnKey = "ACHIEVEMENT_ID_3";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_3;
             break;
             case 4:
-                ReturnKey = "ACHIEVEMENT_ID_4";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_4;
             break;
             case 5:
-                ReturnKey = "ACHIEVEMENT_ID_5";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_5;
             break;
             case 6:
-                ReturnKey = "ACHIEVEMENT_ID_6";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_6;
             break;
             case 7:
-                ReturnKey = "ACHIEVEMENT_ID_7";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_7;
             break;
             case 8:
-                ReturnKey = "ACHIEVEMENT_ID_8";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_8;
             break;
             case 9:
-                ReturnKey = "ACHIEVEMENT_ID_9";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_9;
             break;
             case 10:
-                ReturnKey = "ACHIEVEMENT_ID_10";
+                ReturnKey = LeaderBoardAndroid.achievement_achievements_10;
             break;
             default:
                 break;
